@@ -501,7 +501,7 @@ public class Points : MonoBehaviour
     /// <param name="node1"></param>
     /// <param name="node2"></param>
     /// <param name="connected">nối luôn nếu được</param>
-    public byte NumberConnect(Node node1, Node node2, bool connected, bool clearConnect)
+    public byte NumberConnect(Node node1, Node node2, bool connected = false, bool clearConnect = false)
     {
         if (!node1 || !node2) return 0;
 
