@@ -45,11 +45,11 @@ public class Level : MonoBehaviour
                 GetComponent<Button>().interactable = true;
                 if (PlayerPrefs.HasKey("LV" + (number + 1).ToString()))
                 {
-                    txtInforStage.text = PlayerPrefs.GetInt("LV" + (number + 1).ToString()) + "/" + GameController.main.Levels[0].Length.ToString();
+                    txtInforStage.text = PlayerPrefs.GetInt("LV" + (number + 1).ToString()) + "/" + GameController.main.Levels[number].Length.ToString();
                 }
                 else
                 {
-                    txtInforStage.text = "0/" + GameController.main.Levels[0].Length.ToString();
+                    txtInforStage.text = "0/" + GameController.main.Levels[number].Length.ToString();
                 }
             }
             else

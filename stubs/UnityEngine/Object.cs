@@ -60,10 +60,8 @@ namespace UnityEngine
             copy.name = source.name + "(Clone)";
             foreach (var pair in map)
                 if (pair.Key is Component from && !(from is Transform))
-                    for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
-                        foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                            if (!f.IsInitOnly && (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)) || f.IsDefined(typeof(SerializeField))))
-                                f.SetValue(pair.Value, Remap(f.GetValue(from), map));
+                    foreach (FieldInfo f in Serialized(from.GetType()))
+                        f.SetValue(pair.Value, Remap(f.GetValue(from), map));
             copy.asset = false;
             copy.transform.SetParent(parent, false);
             if (position.HasValue)
@@ -73,6 +71,15 @@ namespace UnityEngine
             }
             Engine.Enabled(copy);
             return (T)map[original];
+        }
+
+        /// <summary>The fields that the engine saves with a component: public ones and [SerializeField] ones.</summary>
+        internal static IEnumerable<FieldInfo> Serialized(Type type)
+        {
+            for (Type t = type; t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsInitOnly && (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)) || f.IsDefined(typeof(SerializeField))))
+                        yield return f;
         }
 
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
@@ -148,6 +155,10 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
+            // As the engine's serializer leaves them: a saved array or string is empty, never null.
+            foreach (FieldInfo f in Serialized(type))
+                if (f.GetValue(c) == null && (f.FieldType == typeof(string) || f.FieldType.IsArray && !f.FieldType.GetElementType().IsArray))
+                    f.SetValue(c, f.FieldType == typeof(string) ? "" : Array.CreateInstance(f.FieldType.GetElementType(), 0));
             components.Add(c);
             if (c is MonoBehaviour b && Live && activeInHierarchy)
                 Engine.Send(b, "OnEnable");
