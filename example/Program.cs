@@ -288,12 +288,7 @@ public static class Program
         points.list = MakeButton("List", canvas.transform, points.ShowList).gameObject;
 
         GameObject cover = points.finishCover = Inactive("Result", canvas.transform);
-        GameObject Rating(string name)
-        {
-            GameObject go = Make(name, cover.transform, typeof(Image), typeof(TextFinishControl));
-            go.GetComponent<TextFinishControl>().type = 2;
-            return go;
-        }
+        GameObject Rating(string name) => Make(name, cover.transform, typeof(Image), typeof(TextFinishControl));
         (points.exellent, points.perfect, points.good, points.oops) = (Rating("Excellent"), Rating("Perfect"), Rating("Good"), Rating("Oops"));
         (points.star1, points.star2, points.star3) = (Star("Star1", cover.transform), Star("Star2", cover.transform), Star("Star3", cover.transform));
         points.stage1 = MakeText("Stage", cover.transform);

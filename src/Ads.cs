@@ -289,7 +289,7 @@ public class Ads : MonoBehaviour
     #region Show Events
     public void ShowInterstitial()
     {
-        if (interstitial.IsLoaded())
+        if (ableAds && interstitial.IsLoaded())
         {
             interstitial.Show();
         }

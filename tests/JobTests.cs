@@ -174,7 +174,7 @@ public class JobTests
     }
 
     [Fact]
-    public void AdsShowABannerEveryThreeSecondsUntilRemoved()
+    public void AdsShowABannerEveryThreeSecondsUntilRemovedButVideosStay()
     {
         Launch.Start();
         Launch.Do("wait 9.1");
@@ -189,5 +189,8 @@ public class JobTests
         Assert.Equal("Home", Launch.Scene);
         Assert.Equal(0, Count("BannerView shown"));
         Assert.Equal(0, Count("InterstitialAd shown"));
+        Launch.Do("tap Shop", "tap Free hint");
+        Assert.Equal(4, Launch.Hints);
+        Assert.Equal(0, Count("Exception"));
     }
 }
