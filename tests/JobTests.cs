@@ -163,8 +163,9 @@ public class JobTests
         Launch.Start();
         Launch.Do("tap Shop");
         Assert.Contains("Hint: 3", Launch.Texts);
-        Launch.Do("tap Free hint");
+        Launch.Do("tap Free hint", "tap 12 hints");
         Assert.Contains("Hint: 4", Launch.Texts);
+        Assert.Contains("PurchaseFailureReason: PaymentDeclined", Launch.Log.ToString());
         UnityPurchasing.ApproveNextPurchase();
         Launch.Do("tap 100 hints", "tap Restore");
         Assert.Contains("Hint: 104", Launch.Texts);

@@ -13,8 +13,7 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public int width, height;
-        public AdSize(int width, int height) { this.width = width; this.height = height; }
+        public AdSize(int width, int height) { }
     }
 
     public class AdRequest
@@ -33,16 +32,9 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message;
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
-    public class Reward : EventArgs
-    {
-        public string Type;
-        public double Amount;
-    }
+    public class Reward : EventArgs { }
 
     public class CustomNativeEventArgs : EventArgs { }
 
@@ -116,7 +108,7 @@ namespace GoogleMobileAds.Api
         protected override void Played()
         {
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "hint", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
         }
     }
 }
