@@ -107,6 +107,7 @@ public class JobTests
         Launch.Do(Stage1, "wait 1.1", "tap Cancel", "wait 0.2");
         Assert.Equal(3, Objects("Ended line(Clone)"));
         Assert.Equal(Result, Launch.Buttons);
+        Assert.Equal(2, Count("InterstitialAd shown"));
         Assert.True(Points.justOne.exellent.activeSelf);
         Assert.Equal(Launch.Progress("30"), PlayerPrefs.GetString("StarRate"));
         Assert.Equal(1, PlayerPrefs.GetInt("LV1"));
