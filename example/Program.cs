@@ -93,8 +93,9 @@ public static class Program
     /// <summary>Presses at the first world point, moves 0.2 units a frame through the others, releases at the last.</summary>
     static void Drag(float[] p)
     {
-        Vector3 Screen(float x, float y) => new Vector3(x * 192 + 540, y * 192 + 960, 0);
-        Engine.Pointer(Screen(p[0], p[1]), true);
+        float pixels = Screen.height / (Camera.main.orthographicSize * 2);
+        Vector3 ToScreen(float x, float y) => new Vector3(x * pixels + Screen.width / 2f, y * pixels + Screen.height / 2f, 0);
+        Engine.Pointer(ToScreen(p[0], p[1]), true);
         Frames(1);
         for (int i = 2; i + 1 < p.Length; i += 2)
         {
@@ -102,7 +103,7 @@ public static class Program
             int steps = Math.Max(1, (int)Math.Ceiling(Math.Sqrt(dx * dx + dy * dy) / 0.2));
             for (int s = 1; s <= steps; s++)
             {
-                Engine.Pointer(Screen(p[i - 2] + dx * s / steps, p[i - 1] + dy * s / steps), true);
+                Engine.Pointer(ToScreen(p[i - 2] + dx * s / steps, p[i - 1] + dy * s / steps), true);
                 Frames(1);
             }
         }
