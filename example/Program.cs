@@ -84,7 +84,8 @@ public static class Program
         }
     }
 
-    static void Frames(int count)
+    /// <summary>Runs that many frames, or fewer if the program quits.</summary>
+    public static void Frames(int count)
     {
         for (int i = 0; i < count && Engine.running; i++)
             Engine.Frame();

@@ -69,10 +69,4 @@ public static class Launch
         .Select(b => b.gameObject.name + (b.interactable ? "" : " (off)")).ToArray();
 
     public static int Hints => PlayerPrefs.GetInt("Hint123123");
-
-    public static void Run(int frames)
-    {
-        for (int i = 0; i < frames; i++)
-            Engine.Frame();
-    }
 }

@@ -86,15 +86,15 @@ public class RuleTests
         Launch.Do("tap Play", "tap LEVEL 1", "tap 1");
         Ads.todo = 2;
         Ads.main.ShowInterstitial();
-        Launch.Run(2);
+        Program.Frames(2);
         Assert.Equal(new[] { "Next (off)", "List", "Replay" }, Launch.Buttons);
         Ads.todo = 1;
         Ads.main.ShowInterstitial();
-        Launch.Run(2);
+        Program.Frames(2);
         Assert.Equal("Home", Launch.Scene);
         Launch.Do("tap Play");
         Ads.main.ShowInterstitial();
-        Launch.Run(2);
+        Program.Frames(2);
         Assert.Equal("ListLevel", Launch.Scene);
         Assert.Equal(100, Ads.todo);
     }
