@@ -121,7 +121,33 @@ public static class Program
         foreach (Button button in Object.FindObjectsOfType<Button>())
             Console.WriteLine("button " + button.gameObject.name + (button.interactable ? "" : " (not interactable)"));
         foreach (Collider2D collider in Object.FindObjectsOfType<Collider2D>())
-            Console.WriteLine("object " + collider.gameObject.name + " at " + (Vector2)collider.transform.position);
+            Console.WriteLine("object " + collider.gameObject.name + " at " + At(collider.transform.position));
+        string[] lines = { line.name, lineEnded.name, guideLine.name, multiLine.name };
+        foreach (SpriteRenderer sprite in Object.FindObjectsOfType<SpriteRenderer>())
+        {
+            Transform t = sprite.transform;
+            string name = sprite.gameObject.name.Replace("(Clone)", "");
+            string FromTo(float length) => "from " + At(t.position) + " to " + At(t.position + t.rotation * new Vector3(0, length, 0));
+            if (lines.Contains(name))
+                Console.WriteLine("line " + sprite.gameObject.name + " " + FromTo(sprite.size.y * t.localScale.y));
+            else if (sprite.GetComponent<Number>())
+                Console.WriteLine("counter " + sprite.sprite?.name + " at " + At(t.position));
+            else if (name == arrow.name)
+                Console.WriteLine("arrow " + FromTo(1));
+        }
+        foreach (Image image in Object.FindObjectsOfType<Image>())
+            if (!image.GetComponent<Button>())
+                Console.WriteLine("image " + image.gameObject.name + " (" + string.Join(", ",
+                    new[] { image.color.r, image.color.g, image.color.b, image.color.a }.Select(Format)) + ")");
+    }
+
+    /// <summary>A world point as the dots print, with no -0.</summary>
+    static string At(Vector3 p) => "(" + Format(p.x) + ", " + Format(p.y) + ")";
+
+    static string Format(float value)
+    {
+        string text = value.ToString("0.##", CultureInfo.InvariantCulture);
+        return text == "-0" ? "0" : text;
     }
 
     static GameObject Make(string name, Transform parent, params Type[] components)
@@ -180,6 +206,7 @@ public static class Program
         lineEnded = Prefab("Ended line", typeof(SpriteRenderer));
         guideLine = Prefab("Guide line", typeof(SpriteRenderer));
         multiLine = Prefab("Multi-line", typeof(SpriteRenderer));
+        multiLine.transform.localScale = new Vector3(0.2f, 0.2f, 1);
         number = Prefab("Number", typeof(SpriteRenderer), typeof(Number));
         arrow = Prefab("Arrow", typeof(SpriteRenderer));
 
