@@ -63,7 +63,7 @@ public class Ads : MonoBehaviour
             if (main != this)
             {
                 Destroy(this);
-               
+                return;
             }
         }
         else
@@ -408,7 +408,8 @@ public class Ads : MonoBehaviour
                 switch(todo)
                 {
                     case 0:
-                        Points.justOne.ButtonInviteCancel();
+                        if (Points.justOne)
+                            Points.justOne.ButtonInviteCancel();
                         todo = 100;
                         break;
                 }

@@ -4,7 +4,7 @@ public class Frames : MonoBehaviour
 {
     public Text  hintTxt;
 
-	 float speed = Screen.height * 0.06f;
+	 float speed;
     float minHeight ;
     float maxHeight ;
     float currentPointY;
@@ -18,6 +18,7 @@ public class Frames : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        speed = Screen.height * 0.06f;
         purchaser = GetComponent<Purchaser>();
         if(PlayerPrefs.HasKey("Hint123123"))
         {

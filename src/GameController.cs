@@ -24,10 +24,10 @@ public class GameController : MonoBehaviour
     public Sprite[] number;
     public static GameController main;
     /// <summary>
-    /// Set once, when the class is first used, with integer division (1920 px gives 480); later
-    /// screen size changes don't update it.
+    /// Set when the controller starts, with integer division (1920 px gives 480); later screen
+    /// size changes don't update it.
     /// </summary>
-    public static float heightPlay = Screen.height / 4;
+    public static float heightPlay;
     public static byte numberLoad = 0;
     public int level, stage;
     public Process process;
@@ -57,6 +57,7 @@ public class GameController : MonoBehaviour
 
         main = this;
         DontDestroyOnLoad(gameObject);
+        heightPlay = Screen.height / 4;
 
         process = Process.nomal;
         SoundController.volume = AudioListener.volume;

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class Levels : MonoBehaviour 
 {
-    float speed = Screen.height * 0.03f;
+    float speed;
     float minHeight ;
     float maxHeight ;
     float currentPointY;
@@ -16,6 +16,7 @@ public class Levels : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
+        speed = Screen.height * 0.03f;
         Level.serial = 0;
         for (int i = 0; i < GameController.main.Levels.Count;i++)
         {

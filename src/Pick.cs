@@ -39,13 +39,14 @@ public class Pick : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Stops the pulse and returns the scale to 1.
+	/// Stops the pulse, hides the ring and returns the scale to 1.
 	/// </summary>
 	public void reset(){
 		isOn=false;
 		run=false;
 		scale.x=scale.y=1;
 		color.w=1;
+		render.color=new Color(color.x,color.y,color.z,0);
 		transform.localScale=scale;
 	}
 }

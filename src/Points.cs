@@ -353,6 +353,7 @@ public class Points : MonoBehaviour
         int tailID = 0;
         bool lockDirection = true;
         bool checkLockDirection = false;
+        bool forward = true;
         GameObject lineSank;
         GameObject lineToLock = null;
         GameObject arrow;
@@ -381,6 +382,9 @@ public class Points : MonoBehaviour
                         }
                         rootID = i;
                         tailID = j;
+                        // The path crosses this segment from dot i to dot j when an index of i is
+                        // followed by an index of j.
+                        forward = Array.Exists(nodes[i].points, p => Array.IndexOf(nodes[j].points, p + 1) >= 0);
                         lineToLock = lineSank;
                         // Each candidate is chosen with probability 1/(nodes.Length-i), so earlier
                         // dots are less likely to get the arrow. If no line is chosen, the last
@@ -391,10 +395,9 @@ public class Points : MonoBehaviour
                             arrow = Instantiate(GameController.main.arrowPrefab, nodes[i].transform.localPosition, lineSank.transform.localRotation, parent.transform);
                             arrow.transform.Translate(0, 0.5f, 0);
 
-                            // The arrow points from the dot with the smaller first index toward
-                            // the larger one, so travel must follow the solution order on this
-                            // segment.
-                            if (nodes[i].points[0] < nodes[j].points[0])
+                            // The arrow points the way the solution path crosses this segment,
+                            // so travel must follow the solution order on it.
+                            if (forward)
                             {
                                 lockNumber1 = nodes[i].points[0];
                                 lockNumber2 = nodes[j].points[0];
@@ -458,7 +461,7 @@ public class Points : MonoBehaviour
         {
             arrow = Instantiate(GameController.main.arrowPrefab, nodes[rootID].transform.localPosition, lineToLock.transform.localRotation, parent.transform);
             arrow.transform.Translate(0, 0.5f, 0);
-            if (nodes[rootID].points[0] < nodes[tailID].points[0])
+            if (forward)
             {
                 lockNumber1 = nodes[rootID].points[0];
                 lockNumber2 = nodes[tailID].points[0];

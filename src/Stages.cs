@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class Stages : MonoBehaviour
 {
-    float speed = Screen.height * 0.06f;
+    float speed;
     float minHeight ;
     float maxHeight ;
     float currentPointY;
@@ -17,6 +17,7 @@ public class Stages : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
+        speed = Screen.height * 0.06f;
         Stage.serial = 0;
         for (int i = 0; i < GameController.main.Levels[GameController.main.level].Length; i++)
         {
@@ -111,7 +112,7 @@ public class Stages : MonoBehaviour
             }
         }
 
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             BackToListLevel();
         }

@@ -191,6 +191,7 @@ public class JobTests
         Assert.Equal("Home", Launch.Scene);
         Assert.Equal(0, Count("BannerView shown"));
         Assert.Equal(0, Count("InterstitialAd shown"));
+        Assert.Equal(1, Count("MobileAds initialized"));
         Launch.Do("tap Shop", "tap Free hint");
         Assert.Equal(4, Launch.Hints);
         Assert.Equal(0, Count("Exception"));

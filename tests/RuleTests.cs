@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -22,6 +23,13 @@ public class RuleTests
         Assert.Equal(3, Lines);
         Launch.Do("drag -1.5 0 0 1.5");
         Assert.Equal(2, Lines);
+
+        // The one single segment runs from a dot first met at index 4 back to the start dot.
+        var (x, z, y) = (new Vector2(-1.5f, 0), new Vector2(0, 1.5f), new Vector2(1.5f, 0));
+        typeof(Maps).GetField("positions", BindingFlags.NonPublic | BindingFlags.Instance)
+            .SetValue(GameController.main.Levels[1][0].GetComponent<Maps>(), new[] { x, z, x, z, y, z, y, x });
+        Launch.Do("key Escape", "tap 1", "drag -1.5 0 0 1.5 -1.5 0 0 1.5 1.5 0 0 1.5 1.5 0 -1.5 0");
+        Assert.Equal(0, Lines);
     }
 
     [Fact]

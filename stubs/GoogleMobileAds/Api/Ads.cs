@@ -1,6 +1,7 @@
 // Stand-in for the mobile-ads SDK (GoogleMobileAds.Api), compiled into the game beside the SDK's enums and
-// interfaces in src/GoogleMobileAds. A load completes on the next frame. Showing a loaded banner logs it; showing a
-// loaded interstitial or video logs it, raises its events on the next frame and unloads it until loaded again.
+// interfaces in src/GoogleMobileAds. Initializing logs it. A load completes on the next frame. Showing a loaded
+// banner logs it; showing a loaded interstitial or video logs it, raises its events on the next frame and unloads it
+// until loaded again.
 using System;
 using UnityEngine;
 
@@ -8,7 +9,7 @@ namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
-        public static void Initialize(string appId) { }
+        public static void Initialize(string appId) => Debug.Log("MobileAds initialized");
     }
 
     public class AdSize
