@@ -947,7 +947,7 @@ public class Points : MonoBehaviour
                     }
                 }
                 // The hint is spent only when both dots are found. Connect may still refuse the
-                // move because of the lock.
+                // move when that segment is already drawn.
                 if (e1 && e2)
                 {
                     Connect(e1, e2);
