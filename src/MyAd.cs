@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using System.Collections.Generic;
 /// <summary>
 /// Shows one cross-promotion sprite each time it is enabled and opens its store page on click.
 /// </summary>
@@ -65,7 +64,4 @@ public class MyAd : MonoBehaviour
     {
         Application.OpenURL(link);
     }
-
-	static Dictionary<string,int> bz;
-
 }
