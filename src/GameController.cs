@@ -311,6 +311,6 @@ public class GameController : MonoBehaviour
     public void OnRateBtn()
     {
         // Kept so that HomeControl's Escape handling can close it.
-        popup = Instantiate(popupRate, canvas.transform) as GameObject;
+        popup = Instantiate(popupRate, canvas.transform);
     }
 }

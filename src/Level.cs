@@ -26,7 +26,7 @@ public class Level : MonoBehaviour
 
         GetComponent<Image>().color = GameController.main.colors[number % 4];
         GetComponentInChildren<Text>().text = "LEVEL " + (number + 1).ToString();
-        if (UnityEngine.PlayerPrefs.HasKey("LV1"))
+        if (PlayerPrefs.HasKey("LV1"))
         {
             txtInforStage.text = PlayerPrefs.GetInt("LV1").ToString() + "/" + GameController.main.Levels[0].Length.ToString();
         }

@@ -212,7 +212,7 @@ public class Points : MonoBehaviour
         int hint = PlayerPrefs.GetInt("Hint123123");
         hintTxt = hintBtn.GetComponentInChildren<Text>();
         hintTxt.text = Frames.hintNumber = hint.ToString();
-        Vector4 color = (Vector4)GameController.main.colorsNode[UnityEngine.Random.Range(0, GameController.main.colorsNode.Length)];
+        Vector4 color = GameController.main.colorsNode[UnityEngine.Random.Range(0, GameController.main.colorsNode.Length)];
         // The node colour is the picked colour moved halfway toward white. For example, 0.2
         // becomes 0.6.
         colorNode = color + (Vector4.one - color) / 2;
@@ -860,7 +860,7 @@ public class Points : MonoBehaviour
 
         // The invite is offered only when the player has fewer than 10 hints and a rewarded video
         // is ready. The result screen waits until the popup closes.
-        if ((hint < 10) && (GameController.main.ableInvite == true) && (Ads.rewarvideoIsReady))
+        if ((hint < 10) && (GameController.main.ableInvite) && (Ads.rewarvideoIsReady))
         {
             popupInvite.SetActive(true);
 
@@ -983,7 +983,7 @@ public class Points : MonoBehaviour
     public void ButtonInviteCancel()
     {
         // Restarts the timer, so time spent before the popup closed is not counted.
-        timer = UnityEngine.Time.time;
+        timer = Time.time;
         popupInvite.GetComponent<Invite>().Cancel();
     }
 
@@ -999,7 +999,7 @@ public class Points : MonoBehaviour
             GameObject lineEnded = Instantiate(GameController.main.lineEndedPrefab, node1.transform.localPosition, this.transform.localRotation, parent.transform);
             lineEnded.transform.localScale = new Vector2(0.2f, Vector2.Distance(node1.transform.localPosition, node2.transform.localPosition));
             lineEnded.transform.localRotation = Quaternion.Euler(0, 0, Line.ConvertToAngle(node2.transform.localPosition - node1.transform.localPosition));
-            lineEnded.GetComponent<SpriteRenderer>().color = (Color)colorLineEnded;
+            lineEnded.GetComponent<SpriteRenderer>().color = colorLineEnded;
             //// lưu vào lịch sử để hổi lại khi undo
             historyLine[process] = lineEnded;
             history[process++] = node1;
