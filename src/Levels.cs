@@ -20,7 +20,7 @@ public class Levels : MonoBehaviour
         Level.serial = 0;
         for (int i = 0; i < GameController.main.Levels.Count;i++)
         {
-            GameObject level = Instantiate(GameController.main.levelPrefab, transform);
+            Instantiate(GameController.main.levelPrefab, transform);
         }
         if (GameController.main.Levels.Count* 150>1280)
         {
@@ -32,11 +32,6 @@ public class Levels : MonoBehaviour
         }
         minHeight = transform.localPosition.y;
         currentMouse = Input.mousePosition.y;
-        string h = string.Empty;
-        if (PlayerPrefs.HasKey("StarRate"))
-        {
-            h = PlayerPrefs.GetString("StarRate");
-        }
 
         int count = 0;
         for (int i = 0; i < GameController.main.Levels.Count;i++)

@@ -87,25 +87,21 @@ public class Line : MonoBehaviour
                 return 90;
         }
 
-        float angle1, angle2;
-
-        angle2 = vector.x / vector.y;
-
-        angle1 = Mathf.Atan(angle2);
+        float angle = Mathf.Atan(vector.x / vector.y);
 
         if (vector.x > 0)
         {
             if (vector.y > 0)
-                return 360 - (angle1 / Mathf.PI) * 180;
+                return 360 - (angle / Mathf.PI) * 180;
             else
-                return 180 - (angle1 / Mathf.PI) * 180;
+                return 180 - (angle / Mathf.PI) * 180;
         }
         else
         {
             if (vector.y > 0)
-                return 0 - (angle1 / Mathf.PI) * 180;
+                return 0 - (angle / Mathf.PI) * 180;
             else
-                return 180 - (angle1 / Mathf.PI) * 180;
+                return 180 - (angle / Mathf.PI) * 180;
         }
     }
 

@@ -21,7 +21,7 @@ public class Stages : MonoBehaviour
         Stage.serial = 0;
         for (int i = 0; i < GameController.main.Levels[GameController.main.level].Length; i++)
         {
-            GameObject stage = Instantiate(GameController.main.stagePrefab, transform);
+            Instantiate(GameController.main.stagePrefab, transform);
         }
         if (200*(GameController.main.Levels[GameController.main.level].Length/3) > 1280)
         {
