@@ -67,21 +67,21 @@ public class GameController : MonoBehaviour
 
         spriteAds = Resources.LoadAll<Sprite>("MyGame");
 
-        GameObject[] iii;
+        GameObject[] stages;
 
         // Levels[0] always holds the "Level" folder, even if it is empty; after it come "Level 1",
         // "Level 2"… until the first folder that yields nothing, so folder numbers must be
         // contiguous.
-        iii = Resources.LoadAll<GameObject>("Level");
-        Levels.Add(iii);
+        stages = Resources.LoadAll<GameObject>("Level");
+        Levels.Add(stages);
 
         StartCoroutine(ShowBanner());
 
         while (this)
         {
-            iii = Resources.LoadAll<GameObject>("Level " + i);
-            if (iii != null && iii.Length > 0)
-                Levels.Add(iii);
+            stages = Resources.LoadAll<GameObject>("Level " + i);
+            if (stages != null && stages.Length > 0)
+                Levels.Add(stages);
             else break;
             i++;
         }
@@ -225,7 +225,7 @@ public class GameController : MonoBehaviour
     IEnumerator LoadFailBaseVideo()
     {
         // 12 ticks of 0.75 s give a 9 s loading animation in the else branch.
-        byte i = 0xC;
+        byte i = 12;
         byte j = 0;
 
         // When the stored flag matches, the animation runs until numberLoad reaches 3 instead of

@@ -920,8 +920,8 @@ public class Points : MonoBehaviour
         {
             // processHint counts the segments already drawn, so the next segment runs from the dot
             // holding index processHint to the dot holding processHint+1.
-            int i = GameController.GetHint();
-            if (i > 0)
+            int hint = GameController.GetHint();
+            if (hint > 0)
             {
                 Node e1 = null;
                 Node e2 = null;
@@ -951,10 +951,10 @@ public class Points : MonoBehaviour
                 if (e1 && e2)
                 {
                     Connect(e1, e2);
-                    i--;
+                    hint--;
 
-                    hintTxt.text = Frames.hintNumber = i.ToString();
-                    PlayerPrefs.SetInt("Hint123123", i);
+                    hintTxt.text = Frames.hintNumber = hint.ToString();
+                    PlayerPrefs.SetInt("Hint123123", hint);
                 }
             }
             else
