@@ -37,8 +37,8 @@ public class Node : MonoBehaviour
                     {
                         if (!line)
                         {
-                            // Parented to the owner's parent, unlike the line made at 68, which
-                            // has no parent.
+                            // Parented to the owner's parent, unlike the line made when no node is
+                            // current, which has no parent.
                             line = Instantiate(GameController.main.linePrefab, transform.localPosition, Quaternion.Euler(Vector3.zero), owner.parent.transform);
                             line.GetComponent<SpriteRenderer>().color = owner.colorLine;
                             line.GetComponent<Line>().root = this;

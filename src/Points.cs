@@ -84,7 +84,7 @@ public class Points : MonoBehaviour
     public GameObject list;
     public GameObject popupInvite;
     /// <summary>
-    /// độ rắc rối, giữ nguyên kết quả từ mảnh đầu tiên
+    /// độ rắc rối
     /// </summary>
     public float indexHard;
     /// <summary>
